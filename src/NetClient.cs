@@ -1,0 +1,26 @@
+using UnityEngine;
+
+using UnityEngine.Networking;
+using UnityEngine.Networking.NetworkSystem;
+
+/// <summary>
+/// Starts listening for network discovery broadcasts as soon as it starts; received broadcasts are
+/// ignored.
+/// </summary>
+public class NetClient : NetworkDiscovery {
+
+    void Start()
+    {
+        startClient();
+    }
+
+    public void startClient()
+    {
+        Initialize();
+        StartAsClient();
+    }
+
+    public override void OnReceivedBroadcast(string fromAddress, string data)
+    {
+    }
+}
