@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using UnityEngine.Networking;
-using UnityEngine.Networking.NetworkSystem;
 
 /// <summary>
 /// Starts listening for network discovery broadcasts as soon as it starts; received broadcasts are

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.Networking.NetworkSystem;
 
 /// <summary>
 /// Network discovery component with no behaviour of its own.
