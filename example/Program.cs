@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -29,13 +28,13 @@ public static class Program {
     public static void Play(string line) {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.FirstOrDefault() == "click") {
-            Input.Set(new string[0], new Dictionary<string, float>());
+            // The press takes one frame with nothing held.
             Click(words[1], words.Skip(2).ToArray());
-            Engine.RunFrame();
+            Play("");
             return;
         }
-        int frames = 1;
-        if (words.Length > 0 && int.TryParse(words[0], out frames)) words = words[1..];
+        int frames = words.Length > 0 && int.TryParse(words[0], out var count) ? count : 0;
+        if (frames > 0) words = words[1..];
         else frames = 1;
         Input.Set(words.Where(w => !w.Contains('=')),
             words.Where(w => w.Contains('=')).ToDictionary(w => w.Split('=')[0].Replace('_', ' '), w => float.Parse(w.Split('=')[1], CultureInfo.InvariantCulture)));
