@@ -45,7 +45,8 @@ public class AI_Enemies : MonoBehaviour {
             count = Random.Range(0f, 100f);
             init = true;
         }
-        anim.SetInteger("Anim State", 1);
+        // Alive only, so the death state set below is kept.
+        if (stopAnim == false) { anim.SetInteger("Anim State", 1); }
 
         // Death runs every frame while health stays at or below zero; the stopAnim check inside
         // makes the kill count rise only once.

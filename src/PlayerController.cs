@@ -139,8 +139,8 @@ public class PlayerController : MonoBehaviour{
 
         Vector3 _jumpForce = Vector3.zero;
 
-        //Jump Function
-        if(Input.GetButtonDown("Jump")){
+        //Jump Function, from the ground only
+        if(Input.GetButtonDown("Jump") && playerIsGrounded()){
             _jumpForce = Vector3.up * jumpForce;
         }
 

@@ -46,16 +46,16 @@ public class followPlayer : MonoBehaviour {
         }
         else
         {
-            // Death code repeats every frame until destruction; this flag limits the kill count to
-            // one per enemy.
+            // Death code repeats every frame until destruction; this flag limits the kill count and
+            // the death sound to one per enemy.
             if (stopAnim == false) {
                 stopAnim = true;
                 SpawnManager.killCount++;
+                sound.PlayOneShot(sound.clip);
             }
             //Death stuff
             anim.SetBool("IsDead", true);
             anim.SetInteger("Anim State", 5);
-            sound.PlayOneShot(sound.clip);
             // Waits 1.5 seconds so the death animation can play first.
             Destroy(gameObject, 1.5f);
 

@@ -33,7 +33,9 @@ public class playerShoot : MonoBehaviour {
         // Don't do methods if the player has a free cursor
         if (PlayerController.cursorIsFree == true)
         {
-            // No weapon switching or firing while the cursor is free.
+            // No weapon switching or firing while the cursor is free; a release still stops the
+            // automatic fire.
+            if (Input.GetButtonUp("Fire1")) { CancelInvoke("Shoot"); }
             return;
         }
 
@@ -64,8 +66,9 @@ public class playerShoot : MonoBehaviour {
             // Fires immediately, then every 1/fireRate seconds; for example 10 gives a shot every
             // 0.1 s.
             InvokeRepeating("Shoot", 0f, 1f / currentWeapon.fireRate);
-        }else if (Input.GetButtonUp("Fire1")){
-            // Automatic fire stops when the button is released.
+        }
+        if (Input.GetButtonUp("Fire1")){
+            // Automatic fire stops when the button is released, whatever weapon is now in hand.
             CancelInvoke("Shoot");
         }
     }

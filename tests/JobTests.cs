@@ -140,6 +140,9 @@ public class JobTests {
         Play("Jump");
         Play("10");
         Assert.True(body.position.y > 0.5f);
+        Play("Jump");
+        Play("10");
+        Assert.True(body.position.y < 2);
         Play("100");
         Assert.Equal(0, body.position.y);
     }
@@ -222,6 +225,11 @@ public class JobTests {
         Assert.InRange(shots, 3, 5);
         Play("5");
         Assert.Equal(shots, Count<DetectCollision>());
+        Play("30");
+        Play("5 Fire1");
+        Play("Fire1 Q");
+        Play("30");
+        Assert.Equal(0, Count<DetectCollision>());
     }
 
     [Fact]
@@ -309,7 +317,11 @@ public class JobTests {
         Assert.True(Vector3.Dot(step.normalized, (Player.transform.position - before).normalized) > 0.95f);
 
         enemy.healthPoints = 0;
-        DiesOnceAndGoes(enemy, enemy.sound);
+        Play("");
+        var sound = enemy.sound;
+        enemy.sound = enemy.gameObject.AddComponent<AudioSource>();
+        DiesOnceAndGoes(enemy, sound);
+        Assert.False(enemy.sound.isPlaying);
     }
 
     [Fact]

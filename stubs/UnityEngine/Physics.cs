@@ -1,5 +1,5 @@
 // A stand-in for the Unity engine: rigid bodies under gravity over the ground at y = 0, sphere
-// contacts and rays.
+// contacts and rays, which also meet that ground.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -73,12 +73,18 @@ namespace UnityEngine {
             contacts = touching;
         }
 
-        // The nearest sphere on the ray within reach whose layer is in the mask; spheres that hold
-        // the origin are skipped.
+        // The nearest sphere on the ray within reach whose layer is in the mask, or the ground on
+        // the default layer; spheres that hold the origin are skipped.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) {
             hitInfo = default;
             bool found = false;
             direction = direction.normalized;
+            if ((layerMask & 1) != 0 && direction.y < 0 && origin.y >= 0 && origin.y / -direction.y <= maxDistance) {
+                maxDistance = origin.y / -direction.y;
+                found = true;
+                hitInfo.point = origin + direction * maxDistance;
+                hitInfo.normal = Vector3.up;
+            }
             foreach (var sphere in Object.FindObjectsOfType<SphereCollider>().Where(s => (layerMask & (1 << s.gameObject.layer)) != 0)) {
                 var centre = sphere.transform.position;
                 var toCentre = centre - origin;
