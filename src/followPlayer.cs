@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class followPlayer : MonoBehaviour {
     
-    Transform enemy = null;
+    Transform player = null;
 
     public Animator anim;
     public float healthPoints = 50f;
@@ -27,7 +27,7 @@ public class followPlayer : MonoBehaviour {
     // Use this for initialization
     void Start() {
         // Start needs an object tagged "player" in the scene, or this lookup fails.
-        enemy = GameObject.FindGameObjectWithTag("player").transform;
+        player = GameObject.FindGameObjectWithTag("player").transform;
         anim = GetComponent<Animator>();
         anim.SetInteger("Anim State", 1);
         stopAnim = false;
@@ -40,7 +40,7 @@ public class followPlayer : MonoBehaviour {
 
         if (healthPoints > 0) { 
             transform.rotation = Quaternion.Slerp(transform.rotation,
-            Quaternion.LookRotation(enemy.position - transform.position), f_RotSpeed * Time.deltaTime);
+            Quaternion.LookRotation(player.position - transform.position), f_RotSpeed * Time.deltaTime);
             // Moves 3 units per second along its own forward direction.
             transform.position += transform.forward * f_MoveSpeed * Time.deltaTime;
         }

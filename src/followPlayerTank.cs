@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class followPlayerTank : MonoBehaviour {
 
-    public Transform Tank
+    public Transform Player
     {
-        get { return tank; }
-        set { tank = value; }
+        get { return player; }
+        set { player = value; }
     }
 
-    Transform tank = null;
+    Transform player = null;
 
     public Animator anim;
 
@@ -26,7 +26,7 @@ public class followPlayerTank : MonoBehaviour {
     // Use this for initialization
     void Start() {
         stopAnim = false;
-        Tank = GameObject.FindGameObjectWithTag("player").transform;
+        Player = GameObject.FindGameObjectWithTag("player").transform;
         isDead = false;
     }
 
@@ -35,7 +35,7 @@ public class followPlayerTank : MonoBehaviour {
 
         if (healthPoints > 0) { 
             transform.rotation = Quaternion.Slerp(transform.rotation,
-            Quaternion.LookRotation(Tank.position - transform.position), f_RotSpeed * Time.deltaTime);
+            Quaternion.LookRotation(Player.position - transform.position), f_RotSpeed * Time.deltaTime);
             transform.position += transform.forward * f_MoveSpeed * Time.deltaTime;
         }
         else
