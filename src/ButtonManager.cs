@@ -7,7 +7,7 @@ public class ButtonManager : MonoBehaviour {
 	void Start () {
         Scene scene = SceneManager.GetActiveScene();
         // Menu and game-over scenes need a visible, free cursor so their buttons can be clicked.
-        if(scene.name == "GameOver" || SceneManager.GetActiveScene().name == "Main Menu"){
+        if(scene.name == "GameOver" || scene.name == "Main Menu"){
             Cursor.visible = true;
             Cursor.lockState = CursorLockMode.None;
         }

@@ -6,7 +6,7 @@ public class DetectCollision : MonoBehaviour {
 
         // Damage comes from the player's current weapon, found by the "player" tag when this
         // projectile hits something.
-        float damageValue = (GameObject.FindGameObjectWithTag("player").GetComponent<WeaponManager>().getCurrentWeapon()).damage;
+        float damageValue = GameObject.FindGameObjectWithTag("player").GetComponent<WeaponManager>().getCurrentWeapon().damage;
 
         if (PlayerController.hasDoublePower)
         {
